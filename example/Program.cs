@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using PtSim;
 using PtSim.Controls;
 
 namespace PtSim.Example

@@ -17,19 +17,19 @@ namespace PtSim.Tests
 
         public PtFileTreeViewTests()
         {
-            Directory.CreateDirectory(Path.Combine(root, "sub", "deep"));
-            File.WriteAllText(Path.Combine(root, "a.pt"), "");
-            File.WriteAllText(Path.Combine(root, "notes.txt"), "");
-            File.WriteAllText(Path.Combine(root, "sub", "b.pt"), "");
+            Directory.CreateDirectory(Path.Combine(this.root, "sub", "deep"));
+            File.WriteAllText(Path.Combine(this.root, "a.pt"), "");
+            File.WriteAllText(Path.Combine(this.root, "notes.txt"), "");
+            File.WriteAllText(Path.Combine(this.root, "sub", "b.pt"), "");
             this.form.Controls.Add(this.tree);
             this.form.Show();
-            this.tree.RootDirectory = root;
+            this.tree.RootDirectory = this.root;
         }
 
         public void Dispose()
         {
             this.form.Dispose();
-            Directory.Delete(root, true);
+            Directory.Delete(this.root, true);
         }
 
         private static string[] Names(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
@@ -66,7 +66,7 @@ namespace PtSim.Tests
         public void CreatedPtFileRebuildsTreeKeepingSelection()
         {
             this.tree.SelectedFile = @"sub\b.pt";
-            File.WriteAllText(Path.Combine(root, "c.pt"), "");
+            File.WriteAllText(Path.Combine(this.root, "c.pt"), "");
 
             Stopwatch watch = Stopwatch.StartNew();
             while(!Names(this.tree.Nodes).Contains("c") && watch.Elapsed < TimeSpan.FromSeconds(10))
