@@ -43,8 +43,12 @@ namespace PtSim.Controls
 
                 // The watcher starts only after the tree is first built, so early events cannot
                 // rebuild a half-filled tree.
-                this._watcher.Path = this._topDir;
-                this._watcher.EnableRaisingEvents = true;
+                if(Directory.Exists(this._topDir))
+                {
+                    this._watcher.Path = this._topDir;
+                    this._watcher.IncludeSubdirectories = true;
+                    this._watcher.EnableRaisingEvents = true;
+                }
             }
         }
         public string SelectedFile
@@ -181,6 +185,10 @@ namespace PtSim.Controls
             if(disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if(disposing)
+            {
+                this._watcher.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -32,6 +32,15 @@ namespace PtSim.Tests
             Directory.Delete(this.root, true);
         }
 
+        private static void WaitUntil(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while(!condition() && watch.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                Application.DoEvents();
+            }
+        }
+
         private static string[] Names(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
 
         [Fact]
@@ -44,6 +53,10 @@ namespace PtSim.Tests
             TreeNodeCollection sub = top[0].Nodes;
             Assert.Equal(new[] { "deep", "b" }, Names(sub));
             Assert.Empty(sub[0].Nodes);
+
+            // A missing folder leaves an empty tree.
+            this.tree.RootDirectory = Path.Combine(this.root, "missing");
+            Assert.Empty(this.tree.Nodes);
         }
 
         [Fact]
@@ -66,14 +79,12 @@ namespace PtSim.Tests
         public void CreatedPtFileRebuildsTreeKeepingSelection()
         {
             this.tree.SelectedFile = @"sub\b.pt";
+            File.WriteAllText(Path.Combine(this.root, "sub", "d.pt"), "");
+            WaitUntil(() => Names(this.tree.Nodes[0].Nodes).Contains("d"));
+            Assert.Contains("d", Names(this.tree.Nodes[0].Nodes));
+
             File.WriteAllText(Path.Combine(this.root, "c.pt"), "");
-
-            Stopwatch watch = Stopwatch.StartNew();
-            while(!Names(this.tree.Nodes).Contains("c") && watch.Elapsed < TimeSpan.FromSeconds(10))
-            {
-                Application.DoEvents();
-            }
-
+            WaitUntil(() => Names(this.tree.Nodes).Contains("c"));
             Assert.Contains("c", Names(this.tree.Nodes));
             Assert.Equal(@"sub\b.pt", this.tree.SelectedFile);
         }
