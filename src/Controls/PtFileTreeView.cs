@@ -25,6 +25,9 @@ namespace PtSim.Controls
         public PtFileTreeView()
         {
             this.InitializeComponent();
+            // The container disposes the watcher with the control.
+            this.components.Add(this._watcher);
+            this._watcher.IncludeSubdirectories = true;
             this._watcher.Changed += FilesystemWatcherHandler;
             this._watcher.Created += FilesystemWatcherHandler;
             this._watcher.Deleted += FilesystemWatcherHandler;
@@ -46,7 +49,6 @@ namespace PtSim.Controls
                 if(Directory.Exists(this._topDir))
                 {
                     this._watcher.Path = this._topDir;
-                    this._watcher.IncludeSubdirectories = true;
                     this._watcher.EnableRaisingEvents = true;
                 }
             }
@@ -185,10 +187,6 @@ namespace PtSim.Controls
             if(disposing && (this.components != null))
             {
                 this.components.Dispose();
-            }
-            if(disposing)
-            {
-                this._watcher.Dispose();
             }
             base.Dispose(disposing);
         }
