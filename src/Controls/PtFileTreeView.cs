@@ -117,7 +117,7 @@ namespace PtSim.Controls
                 string name = Path.GetFileName(dir);
                 // Folders are added before files, recursing into each one; they start with the
                 // closed folder image.
-                SetNodes(nodes.Add(name, name, 0, 0).Nodes, dir);
+                SetNodes(nodes.Add(name, name, closedFolderImageIndex, closedFolderImageIndex).Nodes, dir);
             }
             // Only ".pt" files become nodes, keyed by name without extension so SelectedFile can
             // find them.
